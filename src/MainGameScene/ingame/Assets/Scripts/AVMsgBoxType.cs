@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum AVMsgBoxType {
+	YES_NO = 0,
+	OK,
+}

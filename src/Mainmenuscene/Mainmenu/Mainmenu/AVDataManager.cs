@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public delegate void EventAdData();
+
+public delegate void EventAdImage( string slotId );

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public delegate void FacebookLoginHandler();
+
+public delegate void FacebookFriendHandler();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class RaceManagerStaticData
+{
+    public static GameObject SelectedCar;
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ingameHandler : MonoBehaviour{
+	float countdown;
+
+	public float interstitialTime = 60;
+
+	void Start () {
+
+		countdown = interstitialTime;
+	}
+
+	void Update () {
+		if (Time.realtimeSinceStartup >= countdown) {
+			if(AVAdMobManager.Instance.IsAdMobInterstitialReady()) {
+				AVAdMobManager.Instance.ShowAbMobIntersitial();
+				Debug.Log("show interstitial");
+				countdown = Time.realtimeSinceStartup + interstitialTime;
+			}	
+		}
+		
+	}
+}
