@@ -124,6 +124,7 @@ public class customControl : MonoBehaviour {
 				break;
 			case "Mirror":
 				useMirror = false;
+				raceCam.GameCameraSettings.CameraAngle = 0;
 				break;
 		}
 	}
