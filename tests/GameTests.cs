@@ -73,6 +73,8 @@ public class GameTests {
 		Assert.True(Car.UseNitro);
 		Do("wait 0.2");
 		Assert.False(Car.UseNitro);
+		Do("tap nos", "tap FlipCar");
+		Assert.False(Car.UseNitro);
 	}
 
 	[Fact]

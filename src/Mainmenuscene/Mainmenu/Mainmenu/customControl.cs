@@ -143,6 +143,7 @@ public class customControl : MonoBehaviour {
 
 				targetSteer = 0;
 				useNitro = 0;
+				myCar.UseNitro = false;
 				break;
 
 
