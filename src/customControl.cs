@@ -266,7 +266,7 @@ public class customControl : MonoBehaviour {
 
 		if (showAdvert) {
 			if(AVAdMobManager.Instance.IsAdMobInterstitialReady()) {
-				AVAdMobManager.Instance.ShowAbMobIntersitial();
+				AVAdMobManager.Instance.ShowAdMobInterstitial();
 				showAdvert = false;
 			}
 		}

@@ -13,7 +13,7 @@ public class ingameHandler : MonoBehaviour{
 	void Update () {
 		if (Time.realtimeSinceStartup >= countdown) {
 			if(AVAdMobManager.Instance.IsAdMobInterstitialReady()) {
-				AVAdMobManager.Instance.ShowAbMobIntersitial();
+				AVAdMobManager.Instance.ShowAdMobInterstitial();
 				Debug.Log("show interstitial");
 				countdown = Time.realtimeSinceStartup + interstitialTime;
 			}	

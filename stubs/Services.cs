@@ -20,7 +20,7 @@ public class AVAdMobManager {
 
 	public bool IsAdMobInterstitialReady() { return interstitialReady; }
 
-	public void ShowAbMobIntersitial() {
+	public void ShowAdMobInterstitial() {
 		Debug.Log("AdMob interstitial showed");
 		CreateAdMobInterstitials();
 	}
