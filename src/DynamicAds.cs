@@ -78,7 +78,7 @@ public class DynamicAds : MonoBehaviour
 		{
 			if (slotsList.Count > 0)
 			{
-				slotIdReference = slotsList[UnityEngine.Random.Range(0, slotsList.Count)];
+				slotIdReference = slotsList[Random.Range(0, slotsList.Count)];
 				PlayerPrefs.SetInt(AdPrefsPrefix + uniqueDynamicAdId, 1);
 				PlayerPrefs.Save();
 				ReloadAdWithSlotId(slotIdReference);
@@ -97,7 +97,7 @@ public class DynamicAds : MonoBehaviour
 		{
 			slotsList.Add(slotName);
 		}
-		if (!(slotName != slotIdReference))
+		if (slotName == slotIdReference)
 		{
 			AdvertIsAvailable();
 		}
@@ -105,13 +105,12 @@ public class DynamicAds : MonoBehaviour
 
 	private void loadTexture(Texture2D texture)
 	{
-		base.transform.localScale = new Vector3(1f, 1f, 1f);
+		transform.localScale = new Vector3(1f, 1f, 1f);
 		meshRender.material.mainTexture = texture;
-		Vector2 vector = new Vector2((float)texture.width * 0.9f, (float)texture.height * 0.9f);
-		float num = (float)texture.width / (100f * meshRender.bounds.size.x);
-		float num2 = (float)texture.height / (100f * meshRender.bounds.size.y);
-		Vector3 localScale = new Vector3(num * scaleAd, 1f, num2 * scaleAd);
-		base.transform.localScale = localScale;
+		float scaleX = texture.width / (100f * meshRender.bounds.size.x);
+		float scaleY = texture.height / (100f * meshRender.bounds.size.y);
+		Vector3 localScale = new Vector3(scaleX * scaleAd, 1f, scaleY * scaleAd);
+		transform.localScale = localScale;
 		normalScale = localScale;
 		largeScale = normalScale * 1.1f;
 		boxCollider.size = new Vector3(meshRender.bounds.size.x / normalScale.x, 1f, meshRender.bounds.size.y / normalScale.y);
@@ -143,7 +142,7 @@ public class DynamicAds : MonoBehaviour
 
 	private void OnMouseDown()
 	{
-		base.gameObject.transform.localScale = largeScale;
+		transform.localScale = largeScale;
 
 	    if (loadedAd && meshRender.enabled && isFullScreen)
 		{
@@ -156,7 +155,7 @@ public class DynamicAds : MonoBehaviour
 
 	private void OnMouseUp()
 	{
-		base.gameObject.transform.localScale = normalScale;
+		transform.localScale = normalScale;
 	}
 
 	public void Show()
@@ -198,7 +197,7 @@ public class DynamicAds : MonoBehaviour
 				nextHouseAdIncrement = 1;
 				slot = adSlotPrefix + nextHouseAdIncrement;
 			}
-			ReloadAdWithSlotId(adSlotPrefix + nextHouseAdIncrement);
+			ReloadAdWithSlotId(slot);
 		}
 	}
 
@@ -206,17 +205,17 @@ public class DynamicAds : MonoBehaviour
 	{
 		loadedAd = false;
 		AVHouseAd advertAtSlot = AVHouseAdManager.Manager.GetAdvertAtSlot(slot);
-		bool flag = advertAtSlot != null;
-		if (!flag)
+		bool usable = advertAtSlot != null;
+		if (!usable)
 		{
 			Debug.Log("Dynamic Ad: Ad slot '" + slot + "' was not found!");
 		}
-		if (flag && "com.torriro.snipershooter3d" == advertAtSlot.adURL)
+		if (usable && "com.torriro.snipershooter3d" == advertAtSlot.adURL)
 		{
-			flag = false;
+			usable = false;
 			Debug.Log("Dynamic Ad: Ad slot '" + slot + "' is using a URL matching this game!");
 		}
-		if (!flag && canUseFallback)
+		if (!usable && canUseFallback)
 		{
 			Debug.Log("Dynamic Ad: Unable to use desired ad slot. Using fallback slot.");
 			slot = adSlotPrefix + "Fallback";
@@ -228,11 +227,11 @@ public class DynamicAds : MonoBehaviour
 	private void AddCloseButton()
 	{
 		closeButton.SetActive(true);
-		Vector3 vector = default(Vector3);
-		vector.x = meshRender.bounds.size.x / 2f;
-		vector.y = meshRender.bounds.size.y / 2f;
-		vector.z = 0f;
-		Vector3 vector2 = new Vector3(base.transform.position.x, base.transform.position.y, closeButton.transform.position.z);
-		closeButton.transform.position = vector2 + vector;
+		Vector3 halfSize = default(Vector3);
+		halfSize.x = meshRender.bounds.size.x / 2f;
+		halfSize.y = meshRender.bounds.size.y / 2f;
+		halfSize.z = 0f;
+		Vector3 adPosition = new Vector3(transform.position.x, transform.position.y, closeButton.transform.position.z);
+		closeButton.transform.position = adPosition + halfSize;
 	}
 }
