@@ -51,10 +51,10 @@ public class Main : MonoBehaviour {
             camShakeY = Random.value;
             if (distance > 100) {
 
-                float tt = 1 - (distance - 100) / (170 - 100);
+                float shakeScale = 1 - (distance - 100) / (170 - 100);
 
-                camShakeX *= tt;
-                camShakeY *= tt;
+                camShakeX *= shakeScale;
+                camShakeY *= shakeScale;
             }
 
             camShakeTimer = 3;
